@@ -77,6 +77,11 @@ namespace Bludiste
             this.prah = prah;
             this.velikost = velikostMrizky;
             this.InitializeComponent();
+            this.checkZaostrit.Checked = this.zaostri;
+            this.sobelRadioB.Checked = this.sobel;
+            this.cannyRadioB.Checked = this.canny;
+            this.prahText.Text = this.prah.ToString();
+            this.mrizkaText.Text = this.velikost.ToString();
         }
 
         #endregion
