@@ -86,6 +86,14 @@ namespace Bludiste.Tests
 
             Assert.Equal("10 ", Hrany(podPrahem));
             Assert.Equal(string.Empty, Hrany(nadPrahem));
+
+            // Vodorovná hrana, tmavá nahoře: záporný úhel gradientu a nulový vodorovný gradient.
+            Bitmap vodorovny = Prechod(0, 20, 80);
+            vodorovny.RotateFlip(RotateFlipType.Rotate90FlipNone);
+            ObrazkovyProcesor vodorovna = new ObrazkovyProcesor(vodorovny);
+            vodorovna.Canny(200);
+            Assert.Equal(Color.Black.ToArgb(), vodorovna.ZpracovanyObraz.GetPixel(10, 10).ToArgb());
+            Assert.Equal(Color.White.ToArgb(), vodorovna.ZpracovanyObraz.GetPixel(10, 11).ToArgb());
         }
 
         [Fact]

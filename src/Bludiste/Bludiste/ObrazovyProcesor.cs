@@ -269,7 +269,7 @@ namespace Bludiste
                     magB[x, y] = GXR;
 
                     //výpočet úhlu 
-                    thetaR = (int)(Math.Atan((double)gYR / (double)gXR) * 57.29577951308232);
+                    thetaR = ((int)(Math.Atan2(gYR, gXR) * 57.29577951308232) + 180) % 180;
                     if (thetaR > 0 && thetaR < 22.5 || thetaR > 157.5 && thetaR < 180)
                         thetaR = 0;
                     if (thetaR > 22.5 && thetaR < 67.5)
@@ -288,7 +288,7 @@ namespace Bludiste
                     else if (thetaR == 135)
                         SmerR[x, y] = 3;
 
-                    thetaG = (int)(Math.Atan((double)gYG / (double)gXG) * 57.29577951308232);
+                    thetaG = ((int)(Math.Atan2(gYG, gXG) * 57.29577951308232) + 180) % 180;
                     if (thetaG > 0 && thetaG < 22.5 || thetaG > 157.5 && thetaG < 180)
                         thetaG = 0;
                     if (thetaG > 22.5 && thetaG < 67.5)
@@ -307,7 +307,7 @@ namespace Bludiste
                     else if (thetaG == 135)
                         SmerG[x, y] = 3;
 
-                    thetaB = (int)(Math.Atan((double)gYB / (double)gXB) * 57.29577951308232);
+                    thetaB = ((int)(Math.Atan2(gYB, gXB) * 57.29577951308232) + 180) % 180;
                     if (thetaB > 0 && thetaB < 22.5 || thetaB > 157.5 && thetaB < 180)
                         thetaB = 0;
                     if (thetaB > 22.5 && thetaB < 67.5)
