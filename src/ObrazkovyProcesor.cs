@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using System.Drawing;
 
 namespace Bludiste
@@ -83,7 +82,6 @@ namespace Bludiste
         public void NastavGrayscale()
         {
             Bitmap pomBitmap = (Bitmap)aktualBitmap.Clone();
-            {
             Color pom;
             for (int x = 0; x < pomBitmap.Width; x++)
             {
@@ -93,7 +91,6 @@ namespace Bludiste
                     byte hodnota = (byte)(pom.R * 0.299 + pom.G * 0.587 + pom.B * 0.114);
                     pomBitmap.SetPixel(x, y, Color.FromArgb(hodnota, hodnota, hodnota));
                 }
-            }
             }
             aktualBitmap = pomBitmap;
         }
@@ -123,9 +120,9 @@ namespace Bludiste
                             B += fmat.Matice[fy, fx] * pomC.B;
                         }
 
-                    R = Math.Min(Math.Max((int)(R / fmat.Faktor) + fmat.Offset, 0), 255);
-                    G = Math.Min(Math.Max((int)(G / fmat.Faktor) + fmat.Offset, 0), 255);
-                    B = Math.Min(Math.Max((int)(B / fmat.Faktor) + fmat.Offset, 0), 255);
+                    R = Math.Min(Math.Max(R / fmat.Faktor + fmat.Offset, 0), 255);
+                    G = Math.Min(Math.Max(G / fmat.Faktor + fmat.Offset, 0), 255);
+                    B = Math.Min(Math.Max(B / fmat.Faktor + fmat.Offset, 0), 255);
 
                     aktualBitmap.SetPixel(x, y, Color.FromArgb(R, G, B));
                 }
@@ -221,7 +218,6 @@ namespace Bludiste
             int gXB = 0;
             int gYB = 0;
 
-            int GXR, GYR, GXG, GYG, GXB, GYB;
             int[,] magR = new int[sirka, vyska];
             int[,] magG = new int[sirka, vyska];
             int[,] magB = new int[sirka, vyska];
@@ -259,17 +255,12 @@ namespace Bludiste
                         }
                     }
                     //vypocet hodnoty magnitudy a smeru 
-                    GXR = (int)Math.Sqrt((gXR * gXR) + (gYR * gYR));
-                    magR[x, y] = GXR;
-
-                    GYR = (int)Math.Sqrt((gXG * gXG) + (gYG * gYG));
-                    magG[x, y] = GYR;
-
-                    GXR = (int)Math.Sqrt((gXB * gXB) + (gYB * gYB));
-                    magB[x, y] = GXR;
+                    magR[x, y] = (int)Math.Sqrt((gXR * gXR) + (gYR * gYR));
+                    magG[x, y] = (int)Math.Sqrt((gXG * gXG) + (gYG * gYG));
+                    magB[x, y] = (int)Math.Sqrt((gXB * gXB) + (gYB * gYB));
 
                     //výpočet úhlu 
-                    thetaR = ((int)(Math.Atan2(gYR, gXR) * 57.29577951308232) + 180) % 180;
+                    thetaR = ((int)(Math.Atan2(gYR, gXR) * (180 / Math.PI)) + 180) % 180;
                     if (thetaR > 0 && thetaR < 22.5 || thetaR > 157.5 && thetaR < 180)
                         thetaR = 0;
                     if (thetaR > 22.5 && thetaR < 67.5)
@@ -288,7 +279,7 @@ namespace Bludiste
                     else if (thetaR == 135)
                         SmerR[x, y] = 3;
 
-                    thetaG = ((int)(Math.Atan2(gYG, gXG) * 57.29577951308232) + 180) % 180;
+                    thetaG = ((int)(Math.Atan2(gYG, gXG) * (180 / Math.PI)) + 180) % 180;
                     if (thetaG > 0 && thetaG < 22.5 || thetaG > 157.5 && thetaG < 180)
                         thetaG = 0;
                     if (thetaG > 22.5 && thetaG < 67.5)
@@ -307,7 +298,7 @@ namespace Bludiste
                     else if (thetaG == 135)
                         SmerG[x, y] = 3;
 
-                    thetaB = ((int)(Math.Atan2(gYB, gXB) * 57.29577951308232) + 180) % 180;
+                    thetaB = ((int)(Math.Atan2(gYB, gXB) * (180 / Math.PI)) + 180) % 180;
                     if (thetaB > 0 && thetaB < 22.5 || thetaB > 157.5 && thetaB < 180)
                         thetaB = 0;
                     if (thetaB > 22.5 && thetaB < 67.5)
@@ -467,7 +458,7 @@ namespace Bludiste
         public void Sobel()
         {
             Bitmap Snimek = aktualBitmap;
-            Bitmap RohovyObrazek = aktualBitmap;
+            Bitmap HranovyObrazek = aktualBitmap;
             int sirka = Snimek.Width;
             int vyska = Snimek.Height;
 
@@ -554,12 +545,12 @@ namespace Bludiste
                     }
 
                     if ((gXR * gXR) + (gYR * gYR) > Prah || (gXG * gXG) + (gYG * gYG) > Prah || (gXB * gXB) + (gYB * gYB) > Prah)
-                        RohovyObrazek.SetPixel(x, y, Color.Black);//pokud je pixel větší než prah, tak vykreslím černý pixel
+                        HranovyObrazek.SetPixel(x, y, Color.Black);//pokud je pixel větší než prah, tak vykreslím černý pixel
                     else
-                        RohovyObrazek.SetPixel(x, y, Color.White);
+                        HranovyObrazek.SetPixel(x, y, Color.White);
                 }
             }
-            aktualBitmap = RohovyObrazek;
+            aktualBitmap = HranovyObrazek;
 
         }
 
