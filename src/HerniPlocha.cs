@@ -68,29 +68,29 @@ namespace Bludiste
         /// <param name="obraz">
         ///     The obraz.
         /// </param>
-        /// <param name="mrizka">
-        ///     The mrizka.
+        /// <param name="velikostMrizky">
+        ///     Velikost čtverečku v mřížce.
         /// </param>
-        public HerniPlocha(Image obraz, int mrizka)
+        public HerniPlocha(Image obraz, int velikostMrizky)
         {
-            this.velikostMrizky = mrizka;
+            this.velikostMrizky = velikostMrizky;
             this.vstupniObraz = new Bitmap(obraz, this.ZaokrouhliX(obraz), this.ZaokrouhliY(obraz));
 
-            Random cil = new Random();
+            Random nahoda = new Random();
             
             // Vytvoření mřížky a pozadí bludiště. Jak pozadí, tak i mřížka slouží pro logiku.
             this.VytvorMrizku(this.velikostMrizky);
             this.VytvorZaklad();
 
             // Zvoleni náhodného počátečního bodu.
-            int x = cil.Next(0, logika.GetLength(0) / this.velikostMrizky) * velikostMrizky;
-            int y = cil.Next(0, logika.GetLength(1) / this.velikostMrizky) * velikostMrizky;
+            int x = nahoda.Next(0, logika.GetLength(0) / this.velikostMrizky) * velikostMrizky;
+            int y = nahoda.Next(0, logika.GetLength(1) / this.velikostMrizky) * velikostMrizky;
 
             // Náhodné hledání bunky u které je plocha bunky z více jak 92% bílá - tedy prostupná.
             while (this.logika[x, y] != 1)
             {
-                x = cil.Next(0, logika.GetLength(0) / this.velikostMrizky) * velikostMrizky;
-                y = cil.Next(0, logika.GetLength(1) / this.velikostMrizky) * velikostMrizky;
+                x = nahoda.Next(0, logika.GetLength(0) / this.velikostMrizky) * velikostMrizky;
+                y = nahoda.Next(0, logika.GetLength(1) / this.velikostMrizky) * velikostMrizky;
             }
 
             // Start algoritmu pro vygenerování bludiště.
@@ -231,8 +231,6 @@ namespace Bludiste
         private void VytvorMrizku(int velikostMrizky)
         {
             mrizka = new Bitmap(this.vstupniObraz.Width, this.vstupniObraz.Height);
-            int pocetSvislychCar = velikostMrizky;
-            int pocetVodorovnychCar = velikostMrizky;
             int x, y;
             x = 0;
             while (x < mrizka.Width)
@@ -245,7 +243,7 @@ namespace Bludiste
                         Color.Black);
                 }
 
-                x += pocetSvislychCar;
+                x += velikostMrizky;
             }
 
             y = 0;
@@ -259,7 +257,7 @@ namespace Bludiste
                         Color.Black);
                 }
 
-                y += pocetVodorovnychCar;
+                y += velikostMrizky;
             }
         }
 
