@@ -45,7 +45,7 @@ namespace Bludiste
         /// <summary>
         /// The gb mrizka.
         /// </summary>
-        private GroupBox groupBox1;
+        private GroupBox mrizkaGroup;
 
         /// <summary>
         /// The tb mrizka.
@@ -182,7 +182,7 @@ namespace Bludiste
         /// </param>
         private void okButton_Click(object sender, EventArgs e)
         {
-            bool prahExc = false;
+            bool chybnyVstup = false;
            
             zaostri = checkZaostrit.Checked;
             sobel = sobelRadioB.Checked;
@@ -204,7 +204,7 @@ namespace Bludiste
             {
                 MessageBox.Show("Práh musí být celé číslo", "Chyba", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 prahText.Text = "200";
-                prahExc = true;
+                chybnyVstup = true;
             }
 
             try
@@ -226,10 +226,10 @@ namespace Bludiste
             {
                 MessageBox.Show("Velikost musí být celé číslo", "Chyba", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 mrizkaText.Text = "20";
-                prahExc = true;
+                chybnyVstup = true;
             }
 
-            if (!prahExc)
+            if (!chybnyVstup)
             {
                 this.potvrzeno = true;
                 this.Close();
@@ -292,12 +292,12 @@ namespace Bludiste
             this.prahText = new TextBox();
             this.sobelRadioB = new RadioButton();
             this.cannyRadioB = new RadioButton();
-            this.groupBox1 = new GroupBox();
+            this.mrizkaGroup = new GroupBox();
             this.mrizkaText = new TextBox();
             this.okButton = new Button();
             this.stornoB = new Button();
             this.hranyGroup.SuspendLayout();
-            this.groupBox1.SuspendLayout();
+            this.mrizkaGroup.SuspendLayout();
             this.SuspendLayout();
 
             // checkZaostrit
@@ -350,14 +350,14 @@ namespace Bludiste
             this.cannyRadioB.UseVisualStyleBackColor = true;
             this.cannyRadioB.CheckedChanged += new EventHandler(this.cannyRadioB_CheckedChanged);
 
-            // groupBox1
-            this.groupBox1.Controls.Add(this.mrizkaText);
-            this.groupBox1.Location = new Point(46, 105);
-            this.groupBox1.Name = "groupBox1";
-            this.groupBox1.Size = new Size(116, 47);
-            this.groupBox1.TabIndex = 2;
-            this.groupBox1.TabStop = false;
-            this.groupBox1.Text = "Velikost buňky";
+            // mrizkaGroup
+            this.mrizkaGroup.Controls.Add(this.mrizkaText);
+            this.mrizkaGroup.Location = new Point(46, 105);
+            this.mrizkaGroup.Name = "mrizkaGroup";
+            this.mrizkaGroup.Size = new Size(116, 47);
+            this.mrizkaGroup.TabIndex = 2;
+            this.mrizkaGroup.TabStop = false;
+            this.mrizkaGroup.Text = "Velikost buňky";
 
             // mrizkaText
             this.mrizkaText.Location = new Point(8, 19);
@@ -393,7 +393,7 @@ namespace Bludiste
             this.ClientSize = new Size(197, 193);
             this.Controls.Add(this.stornoB);
             this.Controls.Add(this.okButton);
-            this.Controls.Add(this.groupBox1);
+            this.Controls.Add(this.mrizkaGroup);
             this.Controls.Add(this.hranyGroup);
             this.Controls.Add(this.checkZaostrit);
             this.FormBorderStyle = FormBorderStyle.Fixed3D;
@@ -406,8 +406,8 @@ namespace Bludiste
             this.TopMost = true;
             this.hranyGroup.ResumeLayout(false);
             this.hranyGroup.PerformLayout();
-            this.groupBox1.ResumeLayout(false);
-            this.groupBox1.PerformLayout();
+            this.mrizkaGroup.ResumeLayout(false);
+            this.mrizkaGroup.PerformLayout();
             this.ResumeLayout(false);
             this.PerformLayout();
         }
